@@ -1,7 +1,6 @@
 using Garretor.Dispenser.Core;
 using Garretor.Dispenser.Entities.ProcessDatas;
 using Garretor.Dispenser.Enums;
-using Garretor.Dispenser.Language;
 using Garretor.Extensions.Windows.Forms;
 using Garretor.Internationalization;
 using Garretor.Windows;

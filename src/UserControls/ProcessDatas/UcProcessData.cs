@@ -5,9 +5,7 @@ using Garretor.Dispenser.UI.UserControls.ProcessReports;
 using Garretor.Extensions.Windows.Forms;
 using Garretor.Internationalization;
 using Garretor.Logging;
-using Garretor.Repositories;
 using Garretor.Windows;
-using Garretor.Windows.Forms;
 using Garretor.Windows.Themes;
 using Microsoft.Extensions.Logging;
 using System;
@@ -212,7 +210,7 @@ namespace Garretor.Dispenser.UI.UserControls.ProcessDatas
 
                 var tmpList = dataList.Select((m, i) => new ProcessDataModel
                 {
-                    RowNum = this._pageModel.PreviousCount + i,
+                    RowNum = this._pageModel.PreviousCount + i + 1,
                     ProcessId = m.ProcessId,
                     UnitId = m.UnitId,
                     ProcessStartTime = m.ProcessStartTime,

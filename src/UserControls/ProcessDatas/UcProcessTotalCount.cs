@@ -1,11 +1,9 @@
 using System;
 using System.Windows.Forms;
 
-using Garretor.Dispenser.Core.WinForm;
 using Garretor.Dispenser.Managers.ProcessUPHs;
 using Garretor.Windows.Themes;
 using Garretor.Internationalization;
-using Garretor.Windows.Forms;
 
 
 

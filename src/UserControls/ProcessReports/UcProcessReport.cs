@@ -1,14 +1,9 @@
 using Garretor.Dispenser.Core;
 using Garretor.Dispenser.Enums;
 using Garretor.Dispenser.Extensions;
-using Garretor.Dispenser.Extensions.WinForm;
-using Garretor.Dispenser.Managers.Base;
 using Garretor.Dispenser.Managers.ProcessReports;
-using Garretor.Dispenser.ProcessDatas.Extensions;
 using Garretor.Internationalization;
 using Garretor.Logging;
-using Garretor.Repository.Entities;
-using Garretor.Repository.Managers;
 using Garretor.User;
 using Garretor.User.Entities.User;
 using Garretor.Windows;

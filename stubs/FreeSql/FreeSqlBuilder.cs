@@ -1,0 +1,34 @@
+// Stand-in for FreeSql (not served by any registry here): the builder that opens an IFreeSql on
+// a SQLite file through Microsoft.Data.Sqlite.
+using System;
+
+namespace FreeSql
+{
+    public enum DataType
+    {
+        Sqlite
+    }
+
+    public class FreeSqlBuilder
+    {
+        private string _connectionString;
+
+        /// <summary>
+        /// The connection string goes as it is to Microsoft.Data.Sqlite (e.g. "Data Source=x.db;Mode=ReadOnly").
+        /// </summary>
+        public FreeSqlBuilder UseConnectionString(DataType dataType, string connectionString)
+        {
+            if (dataType != DataType.Sqlite)
+            {
+                throw new NotSupportedException(dataType.ToString());
+            }
+            _connectionString = connectionString;
+            return this;
+        }
+
+        public IFreeSql Build()
+        {
+            return new SqliteFreeSql(_connectionString ?? throw new InvalidOperationException("No connection string."));
+        }
+    }
+}
