@@ -2,7 +2,7 @@
 # Builds the program, the stand-ins and the tests, and runs every test under Mono inside Xvfb.
 set -euo pipefail
 cd "$(dirname "$0")"
-if ! command -v mono >/dev/null || ! command -v xvfb-run >/dev/null || ! fc-list | grep -q "WenQuanYi Zen Hei"; then
+if ! command -v mono >/dev/null || ! command -v xvfb-run >/dev/null || [ ! -f /usr/share/fonts/truetype/wqy/wqy-zenhei.ttc ]; then
     apt-get update && DEBIAN_FRONTEND=noninteractive apt-get install -y mono-complete xvfb libsqlite3-0 fonts-wqy-zenhei
 fi
 export FONTCONFIG_FILE="$PWD/src/fonts.conf"
