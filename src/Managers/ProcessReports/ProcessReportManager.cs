@@ -7,6 +7,7 @@ using System.Data;
 using System.Data.Common;
 using System.Globalization;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 
 namespace Garretor.Dispenser.Managers.ProcessReports
@@ -17,6 +18,12 @@ namespace Garretor.Dispenser.Managers.ProcessReports
     /// </summary>
     public class ProcessReportManager : IProcessReportManager
     {
+        /// <summary>
+        /// The OK count per segment of each yield row made here, so that the statistics add exact
+        /// counts rather than ones recovered from yields rounded to two decimals.
+        /// </summary>
+        private static readonly ConditionalWeakTable<DataRow, int[]> OkCounts = new ConditionalWeakTable<DataRow, int[]>();
+
         private readonly IFreeSql _localFreeSql;
         private IFreeSql _fileFreeSql;
 
@@ -119,6 +126,7 @@ namespace Garretor.Dispenser.Managers.ProcessReports
                     productRow[i + 1] = parts[i];
                     yieldRow[i + 1] = Yield(ok[i], parts[i]);
                 }
+                OkCounts.Add(yieldRow, ok);
                 product.Rows.InsertAt(productRow, index);
                 yield.Rows.InsertAt(yieldRow, index);
                 return (product, yield);
@@ -162,16 +170,18 @@ namespace Garretor.Dispenser.Managers.ProcessReports
             }
 
             // Parts and OK counts per cell, with the row sums in the last column and the column sums
-            // in the last row. The OK count of a cell is recovered from its yield and parts.
+            // in the last row. The OK count of a cell is the one kept when its row was made, or for a row
+            // made elsewhere recovered from its yield and parts (exact below 10000 parts).
             int rows = product.Rows.Count, columns = product.Columns.Count;
             var parts = new int[rows + 1, columns + 1];
             var ok = new int[rows + 1, columns + 1];
             for (var r = 0; r < rows; r++)
             {
+                OkCounts.TryGetValue(yield.Rows[r], out var okCounts);
                 for (var c = 1; c < columns; c++)
                 {
                     var p = Convert.ToInt32(product.Rows[r][c]);
-                    var o = (int)Math.Round(Convert.ToDouble(yield.Rows[r][c]) * p / 100);
+                    var o = okCounts?[c - 1] ?? (int)Math.Round(Convert.ToDouble(yield.Rows[r][c]) * p / 100);
                     parts[r, columns] += p;
                     parts[rows, c] += p;
                     parts[rows, columns] += p;

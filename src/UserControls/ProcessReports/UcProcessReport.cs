@@ -583,8 +583,8 @@ namespace Garretor.Dispenser.UI.UserControls.ProcessReports
                                 DgvMain2.Columns[DgvMain2.ColumnCount - 1].Visible = false;
                                 DgvMain.Columns[0].Frozen = true;
                                 DgvMain2.Columns[0].Frozen = true;
-                                DgvMain.DefaultCellStyle = new DataGridViewCellStyle() { Alignment = DataGridViewContentAlignment.MiddleCenter };
-                                DgvMain2.DefaultCellStyle = new DataGridViewCellStyle() { Alignment = DataGridViewContentAlignment.MiddleCenter };
+                                DgvMain.DefaultCellStyle = new DataGridViewCellStyle(DgvMain.DefaultCellStyle) { Alignment = DataGridViewContentAlignment.MiddleCenter };
+                                DgvMain2.DefaultCellStyle = new DataGridViewCellStyle(DgvMain2.DefaultCellStyle) { Alignment = DataGridViewContentAlignment.MiddleCenter };
                             }
                             DgvMain.Refresh();
                             DgvMain2.Refresh();
@@ -622,7 +622,7 @@ namespace Garretor.Dispenser.UI.UserControls.ProcessReports
                         DgvSub.DataSource = null;
                         DgvSub.DataSource = task.Result;
                         DgvSub.Columns[0].Frozen = true;
-                        DgvSub.DefaultCellStyle = new DataGridViewCellStyle() { Alignment = DataGridViewContentAlignment.MiddleCenter };
+                        DgvSub.DefaultCellStyle = new DataGridViewCellStyle(DgvSub.DefaultCellStyle) { Alignment = DataGridViewContentAlignment.MiddleCenter };
                         DgvSub.Refresh();
                     });
                 });

@@ -536,11 +536,11 @@ public class UcUPHReport : ThemeUserControl
 						    DgvMain2.Columns[DgvMain2.ColumnCount - 1].Visible = false;
 						    DgvMain.Columns[0].Frozen = true;
 						    DgvMain2.Columns[0].Frozen = true;
-						    DgvMain.DefaultCellStyle = new()
+						    DgvMain.DefaultCellStyle = new(DgvMain.DefaultCellStyle)
 						    {
 							    Alignment = DataGridViewContentAlignment.MiddleCenter
 						    };
-						    DgvMain2.DefaultCellStyle = new()
+						    DgvMain2.DefaultCellStyle = new(DgvMain2.DefaultCellStyle)
 						    {
 							    Alignment = DataGridViewContentAlignment.MiddleCenter
 						    };
