@@ -54,7 +54,7 @@ namespace System.Windows.Forms.DataVisualization.Charting
         }
 
         protected override bool IsInputKey(Keys keyData) =>
-            (keyData & Keys.KeyCode) is Keys.Enter or Keys.Space or Keys.Left or Keys.Right or Keys.Up or Keys.Down
+            (keyData & Keys.KeyCode) is Keys.Enter or Keys.Space
             || base.IsInputKey(keyData);
 
         protected override void OnPaint(PaintEventArgs e)

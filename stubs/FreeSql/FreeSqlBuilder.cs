@@ -1,7 +1,5 @@
 // Stand-in for FreeSql (not served by any registry here): the builder that opens an IFreeSql on
 // a SQLite file through Microsoft.Data.Sqlite.
-using System;
-
 namespace FreeSql
 {
     public enum DataType
@@ -18,17 +16,13 @@ namespace FreeSql
         /// </summary>
         public FreeSqlBuilder UseConnectionString(DataType dataType, string connectionString)
         {
-            if (dataType != DataType.Sqlite)
-            {
-                throw new NotSupportedException(dataType.ToString());
-            }
             _connectionString = connectionString;
             return this;
         }
 
         public IFreeSql Build()
         {
-            return new SqliteFreeSql(_connectionString ?? throw new InvalidOperationException("No connection string."));
+            return new SqliteFreeSql(_connectionString);
         }
     }
 }

@@ -113,7 +113,7 @@ namespace FreeSql
         }
 
         /// <summary>
-        /// The value as stored: dates as text, enums and bools as integers, null as DBNull.
+        /// The value as stored: dates as text, enums as integers, null as DBNull.
         /// </summary>
         public static object ToDb(object value)
         {
@@ -125,8 +125,6 @@ namespace FreeSql
                     return Convert.ToInt64(value, CultureInfo.InvariantCulture);
                 case DateTime d:
                     return d.ToString(DateFormat, CultureInfo.InvariantCulture);
-                case bool b:
-                    return b ? 1L : 0L;
                 default:
                     return value;
             }

@@ -170,8 +170,7 @@ namespace Garretor.Dispenser.Managers.ProcessReports
             }
 
             // Parts and OK counts per cell, with the row sums in the last column and the column sums
-            // in the last row. The OK count of a cell is the one kept when its row was made, or for a row
-            // made elsewhere recovered from its yield and parts (exact below 10000 parts).
+            // in the last row; the OK counts are those kept when each row was made.
             int rows = product.Rows.Count, columns = product.Columns.Count;
             var parts = new int[rows + 1, columns + 1];
             var ok = new int[rows + 1, columns + 1];
@@ -181,7 +180,7 @@ namespace Garretor.Dispenser.Managers.ProcessReports
                 for (var c = 1; c < columns; c++)
                 {
                     var p = Convert.ToInt32(product.Rows[r][c]);
-                    var o = okCounts?[c - 1] ?? (int)Math.Round(Convert.ToDouble(yield.Rows[r][c]) * p / 100);
+                    var o = okCounts[c - 1];
                     parts[r, columns] += p;
                     parts[rows, c] += p;
                     parts[rows, columns] += p;
