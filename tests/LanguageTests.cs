@@ -1,4 +1,5 @@
 using Garretor.Dispenser.UI.UserControls.ProcessDatas;
+using Garretor.Dispenser.UI.UserControls.ProcessReports;
 using Garretor.Internationalization;
 using System;
 using System.Linq;
@@ -17,9 +18,7 @@ namespace Garretor.Dispenser.Tests
             using Form form = TestApp.Show(screen);
             var search = TestApp.Field<Button>(screen, "BtnSearch");
             var unitColumn = TestApp.Field<DataGridViewColumn>(screen, "ColUnitId");
-            var handlers = typeof(LanguagePack).GetField(nameof(LanguagePack.OnLanguageChanged), BindingFlags.Instance | BindingFlags.NonPublic);
-            TestApp.WaitUntil(() => ((Delegate)handlers.GetValue(GlobalInternationalizationManager.Language)).GetInvocationList().Any(d => d.Target == screen),
-                "the loaded screen listening to the language");
+            TestApp.WaitUntil(() => Listeners().Any(d => d.Target == screen), "the loaded screen listening to the language");
 
             try
             {
@@ -32,6 +31,37 @@ namespace Garretor.Dispenser.Tests
                 GlobalInternationalizationManager.Language.Load("zh-CN");
             }
             Assert.Equal("查询", search.Text);
+        }
+
+        [Fact]
+        public void ReportScreensStartInTheSecondModeKeepTheChosenOneThroughALanguageChangeAndStopListeningOnceClosed()
+        {
+            TestApp.Start();
+            var screens = new Control[] { new UcProcessReport(), new UcUPHReport() };
+            var forms = screens.Select(TestApp.Show).ToList();
+            var modes = screens.Select(s => TestApp.Field<ComboBox>(s, "CbbStutas")).ToList();
+            Assert.All(modes, m => Assert.Equal(1, m.SelectedIndex));
+
+            modes.ForEach(m => m.SelectedIndex = 3);
+            try
+            {
+                GlobalInternationalizationManager.Language.Load("en-US");
+                Assert.All(modes, m => Assert.Equal(3, m.SelectedIndex));
+            }
+            finally
+            {
+                GlobalInternationalizationManager.Language.Load("zh-CN");
+            }
+
+            forms.ForEach(f => f.Close());
+            TestApp.Pump(100);
+            Assert.DoesNotContain(Listeners(), d => screens.Contains(d.Target));
+        }
+
+        private static Delegate[] Listeners()
+        {
+            var handlers = typeof(LanguagePack).GetField(nameof(LanguagePack.OnLanguageChanged), BindingFlags.Instance | BindingFlags.NonPublic);
+            return ((Delegate)handlers.GetValue(GlobalInternationalizationManager.Language))?.GetInvocationList() ?? new Delegate[0];
         }
     }
 }

@@ -183,9 +183,13 @@ public class ReportTests
     public void ExportIsEnabledOnlyForARoleAboveOperator()
     {
         TestApp.Start();
+        // A screen loaded with nobody signed in still follows the later sign-ins.
+        GlobalUserManager.Instance.Logout();
+        using var f0 = TestApp.Show(new UcUPHReport());
+        GlobalUserManager.Instance.Login(new UserInfo { Name = "operator", Role = UserRole.Operator });
         using var f1 = TestApp.Show(new UcProcessReport());
         using var f2 = TestApp.Show(new UcUPHReport());
-        var buttons = new[] { f1, f2 }.Select(f => TestApp.Field<Button>(f.Controls[0], "BtnMultiExport")).ToList();
+        var buttons = new[] { f0, f1, f2 }.Select(f => TestApp.Field<Button>(f.Controls[0], "BtnMultiExport")).ToList();
         try
         {
             Assert.All(buttons, b => Assert.False(b.Enabled));

@@ -92,11 +92,12 @@ namespace Garretor.Dispenser.UI.UserControls.ProcessReports
 
         }
         /// <summary>
-        /// The user manager is global and outlives this control, so its handlers are removed here.
-        /// Otherwise it would keep calling into a destroyed control.
+        /// The user and language managers are global and outlive this control, so its handlers are
+        /// removed here. Otherwise they would keep calling into a destroyed control.
         /// </summary>
         protected override void OnHandleDestroyed(EventArgs e)
         {
+            GlobalInternationalizationManager.Language.OnLanguageChanged -= Language_OnLanguageChanged;
             if (GlobalUserManager.Instance != null)
             {
                 GlobalUserManager.Instance.OnUserLoginChanged -= Instance_OnUserLoginChanged;
@@ -171,8 +172,11 @@ namespace Garretor.Dispenser.UI.UserControls.ProcessReports
                     }
                 }
                 // Replacing the DataSource is what makes the combo box show the new texts.
-                // Changing the items in place would not.
+                // Changing the items in place would not. It resets the selection, so the mode
+                // chosen before is selected again.
+                int selectedIndex = CbbStutas.SelectedIndex;
                 CbbStutas.DataSource = newSource;
+                CbbStutas.SelectedIndex = selectedIndex;
             });
         }
 
@@ -204,7 +208,9 @@ namespace Garretor.Dispenser.UI.UserControls.ProcessReports
                 //填充选项标签背景
                 e.Graphics.FillRectangle(brush, r);
                 //把文本居中绘制到选项标签上
-                e.Graphics.DrawString(txt, (sender as TabControl).Font, new SolidBrush(Color.Black), r, sf);
+                e.Graphics.DrawString(txt, (sender as TabControl).Font, Brushes.Black, r, sf);
+                brush.Dispose();
+                sf.Dispose();
             }
             catch (Exception ex)
             {
@@ -246,13 +252,14 @@ namespace Garretor.Dispenser.UI.UserControls.ProcessReports
         {
             try
             {
-                DateTime startTime = dtpStartTime.Value;
-                DateTime endTime = dtpEndTime.Value;
+                DateTime startTime = default, endTime = default;
+                // The pickers are read on the UI thread because this method runs from Task.Run.
+                this.Invoke(() => { startTime = dtpStartTime.Value; endTime = dtpEndTime.Value; });
                 if (startTime > endTime)
                 {
-                    new ThemeMessageBox().Show(
+                    this.Invoke(() => new ThemeMessageBox().Show(
                         GlobalInternationalizationManager.Language.Get(new[] { LanguageRoot, LanguagePage, "MessageWarning1", "Message" }),
-                        GlobalInternationalizationManager.Language.Get(new[] { LanguageRoot, LanguagePage, "MessageWarning1", "Title" }), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        GlobalInternationalizationManager.Language.Get(new[] { LanguageRoot, LanguagePage, "MessageWarning1", "Title" }), MessageBoxButtons.OK, MessageBoxIcon.Error));
                     return;
                 }
                 int sValue = 0;
@@ -275,9 +282,9 @@ namespace Garretor.Dispenser.UI.UserControls.ProcessReports
                             // segments.
                             if ((endTime - startTime) > new TimeSpan(24, 0, 0))//时间区间太大
                             {
-                                new ThemeMessageBox().Show(
+                                this.Invoke(() => new ThemeMessageBox().Show(
                                     GlobalInternationalizationManager.Language.Get(new[] { LanguageRoot, LanguagePage, "MessageWarning2", "Message" }),
-                                    GlobalInternationalizationManager.Language.Get(new[] { LanguageRoot, LanguagePage, "MessageWarning2", "Title" }), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                                    GlobalInternationalizationManager.Language.Get(new[] { LanguageRoot, LanguagePage, "MessageWarning2", "Title" }), MessageBoxButtons.OK, MessageBoxIcon.Error));
                                 return;
                             }
                             dataTableName = $"{GlobalInternationalizationManager.Language.Get(new[] { LanguageRoot, LanguagePage, "dataTableName" })}【{startTime:yyyy/MM/dd HH:mm:ss}-{endTime:yyyy/MM/dd HH:mm:ss}】";
@@ -286,10 +293,10 @@ namespace Garretor.Dispenser.UI.UserControls.ProcessReports
                             // Daily mode allows at most 10 days.
                             if ((endTime - startTime) > new TimeSpan(10, 0, 0, 0))//时间区间太大（日报）
                             {
-                                new ThemeMessageBox().Show(
+                                this.Invoke(() => new ThemeMessageBox().Show(
                                     GlobalInternationalizationManager.Language.Get(new[] { LanguageRoot, LanguagePage, "MessageWarning3", "Message" }),
                                     GlobalInternationalizationManager.Language.Get(new[] { LanguageRoot, LanguagePage, "MessageWarning3", "Title" }),
-                                          MessageBoxButtons.OK, MessageBoxIcon.Error);
+                                          MessageBoxButtons.OK, MessageBoxIcon.Error));
                                 return;
                             }
                             dataTableName = $"{GlobalInternationalizationManager.Language.Get(new[] { LanguageRoot, LanguagePage, "dataTableName" })}【{startTime:yyyy/MM/dd}-{endTime:yyyy/MM/dd}】";
@@ -298,10 +305,10 @@ namespace Garretor.Dispenser.UI.UserControls.ProcessReports
                             // Weekly mode allows at most 7 × 8 = 56 days, i.e. 8 weeks.
                             if ((endTime - startTime) > new TimeSpan(7 * 8, 0, 0, 0))//时间区间太大（周报）
                             {
-                                new ThemeMessageBox().Show(
+                                this.Invoke(() => new ThemeMessageBox().Show(
                                     GlobalInternationalizationManager.Language.Get(new[] { LanguageRoot, LanguagePage, "MessageWarning4", "Message" }),
                                     GlobalInternationalizationManager.Language.Get(new[] { LanguageRoot, LanguagePage, "MessageWarning4", "Title" }),
-                                       MessageBoxButtons.OK, MessageBoxIcon.Error);
+                                       MessageBoxButtons.OK, MessageBoxIcon.Error));
                                 return;
                             }
                             dataTableName = $"{GlobalInternationalizationManager.Language.Get(new[] { LanguageRoot, LanguagePage, "dataTableName" })}【{startTime:yyyy/MM/dd}-{endTime:yyyy/MM/dd}】";
@@ -310,10 +317,10 @@ namespace Garretor.Dispenser.UI.UserControls.ProcessReports
                             // Monthly mode allows at most 31 × 6 = 186 days, roughly six months.
                             if ((endTime - startTime) > new TimeSpan(31 * 6, 0, 0, 0))//时间区间太大（月报）
                             {
-                                new ThemeMessageBox().Show(
+                                this.Invoke(() => new ThemeMessageBox().Show(
                                     GlobalInternationalizationManager.Language.Get(new[] { LanguageRoot, LanguagePage, "MessageWarning5", "Message" }),
                                     GlobalInternationalizationManager.Language.Get(new[] { LanguageRoot, LanguagePage, "MessageWarning5", "Title" }),
-                                        MessageBoxButtons.OK, MessageBoxIcon.Error);
+                                        MessageBoxButtons.OK, MessageBoxIcon.Error));
                                 return;
                             }
                             dataTableName = $"{GlobalInternationalizationManager.Language.Get(new[] { LanguageRoot, LanguagePage, "dataTableName" })}【{startTime:yyyy/MM/dd}-{endTime:yyyy/MM/dd}】";
@@ -322,9 +329,9 @@ namespace Garretor.Dispenser.UI.UserControls.ProcessReports
                             // A custom interval allows at most 5 days.
                             if ((endTime - startTime) > new TimeSpan(5, 0, 0, 0))//时间区间太大
                             {
-                                new ThemeMessageBox().Show(
+                                this.Invoke(() => new ThemeMessageBox().Show(
                                     GlobalInternationalizationManager.Language.Get(new[] { LanguageRoot, LanguagePage, "MessageWarning6", "Message" }),
-                                    GlobalInternationalizationManager.Language.Get(new[] { LanguageRoot, LanguagePage, "MessageWarning6", "Title" }), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                                    GlobalInternationalizationManager.Language.Get(new[] { LanguageRoot, LanguagePage, "MessageWarning6", "Title" }), MessageBoxButtons.OK, MessageBoxIcon.Error));
                                 return;
                             }
                             dataTableName = $"{GlobalInternationalizationManager.Language.Get(new[] { LanguageRoot, LanguagePage, "dataTableName" })}【{startTime:yyyy/MM/dd HH:mm:ss}-{endTime:yyyy/MM/dd HH:mm:ss}】";
@@ -386,7 +393,7 @@ namespace Garretor.Dispenser.UI.UserControls.ProcessReports
                     else
                     {
                         //批量分析
-                        OpenFileDialog fileDialog = new OpenFileDialog();
+                        using OpenFileDialog fileDialog = new OpenFileDialog();
                         fileDialog.Title = GlobalInternationalizationManager.Language.Get(new[] { LanguageRoot, LanguagePage, "openfileDialogTitle" });
                         fileDialog.Filter = $"db Files|*.db";
                         fileDialog.Multiselect = true;
@@ -492,9 +499,11 @@ namespace Garretor.Dispenser.UI.UserControls.ProcessReports
             catch (Exception exp)
             {
                 // Any failure, including a missing sum row or a duplicate file key, hides the
-                // progress bar. The earlier grid contents stay in place.
+                // progress bar and is shown. The earlier grid contents stay in place.
                 System.Diagnostics.Debug.WriteLine(exp.Message);
+                _logger?.LogError(exp.Message + Environment.NewLine + exp.StackTrace);
                 this.Invoke(() => pbAlarmReport.Visible = false);
+                this.Invoke(() => new ThemeMessageBox().Show(exp.Message, MessageBoxButtons.OK, MessageBoxIcon.Error));
             }
         }
 
@@ -729,7 +738,7 @@ namespace Garretor.Dispenser.UI.UserControls.ProcessReports
                 }
 
                 //配置保存EXCEL对话框
-                var saveFileDialog = new SaveFileDialog()
+                using var saveFileDialog = new SaveFileDialog()
                 {
                     Title = GlobalInternationalizationManager.Language.Get(new[] { LanguageRoot, LanguagePage, "savefileDialogTitle" }),
                     Filter = "Excel File|*.xlsx"
@@ -747,15 +756,14 @@ namespace Garretor.Dispenser.UI.UserControls.ProcessReports
                     {
 
                         // Every entry in _dataTables is exported, including the sum and average
-                        // rows hidden in the grids. Only IOException is shown to the user; other
-                        // errors go to the outer log.
+                        // rows hidden in the grids. Any failure is shown to the user.
                         ExcelExtension.ExportMultiTableInMultiSheet(saveFileDialog.FileName, _dataTables);
                         new ThemeMessageBox().Show(
                             GlobalInternationalizationManager.Language.Get(new[] { LanguageRoot, LanguagePage, "MessageInfo2", "Message" }),
                             GlobalInternationalizationManager.Language.Get(new[] { LanguageRoot, LanguagePage, "MessageInfo2", "Title" }),
                             MessageBoxButtons.OK, MessageBoxIcon.Information);
                     }
-                    catch (IOException exce)
+                    catch (Exception exce)
                     {
                         new ThemeMessageBox().Show(exce.Message, MessageBoxButtons.OK, MessageBoxIcon.Error);
                     }

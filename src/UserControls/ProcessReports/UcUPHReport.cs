@@ -130,9 +130,9 @@ public class UcUPHReport : ThemeUserControl
 					}
                     else
                     {
-                        // The vertical scroll value is used directly as a row index. This assumes
-                        // the yield grid has at least as many rows as the output grid.
-                        DgvMain2.FirstDisplayedScrollingRowIndex = arg.NewValue;
+                        // The yield grid follows the row the output grid now shows first. This
+                        // assumes the yield grid has at least as many rows as the output grid.
+                        DgvMain2.FirstDisplayedScrollingRowIndex = DgvMain.FirstDisplayedScrollingRowIndex;
                     }
                 };
                 //End 解决dataGridView卡顿
@@ -147,7 +147,7 @@ public class UcUPHReport : ThemeUserControl
                     BtnMultiExport.Enabled = false;
                     // Export is allowed only for roles above zero. The same rule is applied again
                     // on every login and logout change.
-                    if (GlobalUserManager.Instance.CurrentUserInfo.Role > 0)
+                    if (GlobalUserManager.Instance.CurrentUserInfo != null && GlobalUserManager.Instance.CurrentUserInfo.Role > 0)
                     {
                         BtnMultiExport.Enabled = true;
                     }
@@ -165,11 +165,12 @@ public class UcUPHReport : ThemeUserControl
     }
 
     /// <summary>
-    /// The manager events are unhooked here so a destroyed control is not called back. The language
-    /// event subscribed in Load is not removed here.
+    /// The manager events and the language event subscribed in Load are unhooked here so a
+    /// destroyed control is not called back.
     /// </summary>
     protected override void OnHandleDestroyed(EventArgs e)
     {
+        GlobalInternationalizationManager.Language.OnLanguageChanged -= Language_OnLanguageChanged;
         if (GlobalUserManager.Instance != null)
         {
             GlobalUserManager.Instance.OnUserLoginChanged -= Instance_OnUserLoginChanged;
@@ -247,9 +248,11 @@ public class UcUPHReport : ThemeUserControl
                 }
             }
 
-            // Replacing the DataSource can reset the selected item, so the current segment choice
-            // may change after a language switch.
+            // Replacing the DataSource resets the selected item, so the current segment choice is
+            // selected again.
+            var selectedIndex = CbbStutas.SelectedIndex;
             CbbStutas.DataSource = statusListLang;
+            CbbStutas.SelectedIndex = selectedIndex;
         });
     }
     private void Language_OnLanguageChanged(object sender, string e)
@@ -379,7 +382,7 @@ public class UcUPHReport : ThemeUserControl
 			    }
 			    else
 			    {
-				    var fileDialog = new OpenFileDialog();
+				    using var fileDialog = new OpenFileDialog();
 				    fileDialog.Title = GlobalInternationalizationManager.Language.Get("garretor.dispenser.processdatas", nameof(UcUPHReport), "openfileDialogTitle");
 				    fileDialog.Filter = "db Files|*.db";
 				    fileDialog.Multiselect = true;
@@ -467,7 +470,9 @@ public class UcUPHReport : ThemeUserControl
 	    catch (Exception ex)
 	    {
 		    Debug.WriteLine(ex.Message);
+		    _logger?.LogError(ex.Message + Environment.NewLine + ex.StackTrace);
 		    this.Invoke(() => pbAlarmReport.Visible = false);
+		    new ThemeMessageBox().Show(ex.Message, MessageBoxButtons.OK, MessageBoxIcon.Error);
 	    }
 	}
 
@@ -564,14 +569,14 @@ public class UcUPHReport : ThemeUserControl
 	/// </summary>
 	/// <param name="sender"></param>
 	/// <param name="e"></param>
-	private void BtnSearch_Click(object sender, EventArgs e)
+	private async void BtnSearch_Click(object sender, EventArgs e)
     {
         try
         {
+            // The button is re-enabled after the query ends, so a second search cannot run
+            // alongside it.
             BtnSearch.Enabled = false;
-            // This call is not awaited. The button is re-enabled right after the query starts, and
-            // any exception after the first await does not reach this catch.
-            LoadDataListAsync(false);
+            await LoadDataListAsync(false);
         }
         catch (Exception ex)
         {
@@ -648,7 +653,7 @@ public class UcUPHReport : ThemeUserControl
                 }
             }
 
-            var fileDialog = new SaveFileDialog();
+            using var fileDialog = new SaveFileDialog();
             fileDialog.Title = GlobalInternationalizationManager.Language.Get("garretor.dispenser.processdatas", nameof(UcUPHReport), "savefileDialogTitle");
             fileDialog.Filter = "Excel File|*.xlsx";
             if (!string.IsNullOrWhiteSpace(mergeCellTitle))
@@ -665,10 +670,10 @@ public class UcUPHReport : ThemeUserControl
                     //弹框提示
                     new ThemeMessageBox().Show(GlobalInternationalizationManager.Language.Get("garretor.dispenser.processdatas", nameof(UcUPHReport), "MessageInfo2", "Message"), GlobalInternationalizationManager.Language.Get("garretor.dispenser.processdatas", nameof(UcUPHReport), "MessageInfo2", "Title"), MessageBoxButtons.OK, MessageBoxIcon.Information);
                 }
-                catch (IOException ex)
+                catch (Exception ex)
                 {
-                    // Only IOException, such as a file open in another program, gets a message
-                    // box. Other errors are only logged.
+                    // Any failure, such as a file open in another program or no search yet, gets
+                    // a message box.
                     new ThemeMessageBox().Show(ex.Message, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
             }
