@@ -69,6 +69,24 @@ namespace Garretor.Dispenser.Tests
         }
 
         [Fact]
+        public void ClosedCountersStopListeningAndTheOpenOneStillClears()
+        {
+            IProcessUPHManager manager = SetNineParts();
+            TestApp.Show(new UcProcessTotalCount()).Close();
+            TestApp.Show(new UcProcessBatchCount()).Close();
+            var box = new UcProcessTotalCount();
+            using Form form = TestApp.Show(box);
+
+            System.Threading.Tasks.Task.Run(async () =>
+            {
+                await manager.ProcessUPHsClear();
+                await manager.BatchUPHsClear();
+            }).Wait();
+
+            TestApp.WaitUntil(() => box.Text == "0", "the open counter cleared");
+        }
+
+        [Fact]
         public void RecordsEndedBeforeTheLastClearDoNotCountAfterARestart()
         {
             IProcessUPHManager manager = SetNineParts();

@@ -120,6 +120,28 @@ namespace Garretor.Dispenser.Tests
         }
 
         [Fact]
+        public void AFailedSearchIsShownAndTheRowsStay()
+        {
+            SetTodaysRecords();
+            var (form, screen, grid, _) = ShowScreen();
+            using (form)
+            {
+                TestApp.WriteRecords(TestApp.DatabaseFile, new ProcessDataEntity[0], "ALTER TABLE ProcessDataEntity RENAME TO Gone");
+                try
+                {
+                    using var boxes = new MessageBoxAnswers(DialogResult.OK);
+                    TestApp.Field<Button>(screen, "BtnSearch").PerformClick();
+                    TestApp.WaitUntil(() => boxes.Captions.Count == 1, "the error");
+                }
+                finally
+                {
+                    TestApp.WriteRecords(TestApp.DatabaseFile, new ProcessDataEntity[0], "ALTER TABLE Gone RENAME TO ProcessDataEntity");
+                }
+                Assert.Equal(20, grid.Rows.Count);
+            }
+        }
+
+        [Fact]
         public void TotalCountsEveryMatchingRecordWhateverThePage()
         {
             TestApp.SetRecords(Enumerable.Range(0, 12).Select(i => TestApp.Record("U1", DateTime.Today, DateTime.Today, ProcessResultType.OK, i % 2 == 0 ? "a%'" + i : "a" + i)));

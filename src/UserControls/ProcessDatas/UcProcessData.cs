@@ -172,28 +172,36 @@ namespace Garretor.Dispenser.UI.UserControls.ProcessDatas
 
         /// <summary>
         /// Builds the filter from the pickers and text boxes, fetches one page and its total count,
-        /// then hands the rows to the UI thread. Any error is written only to debug output, so the
-        /// grid keeps its previous rows.
+        /// then hands the rows to the UI thread. Any error is logged and shown, and the grid keeps
+        /// its previous rows.
         /// </summary>
         public async Task LoadDataAsync()
         {
             try
             {
-                DateTime startTime = this.dtpStartTime.Value;
-                DateTime endTime = this.dtpEndTime.Value;
+                DateTime startTime = default, endTime = default;
+                string processIdText = null, unitIdText = null;
+                // This runs from Task.Run, so the pickers and text boxes are read on the UI thread.
+                this.Invoke(() =>
+                {
+                    startTime = this.dtpStartTime.Value;
+                    endTime = this.dtpEndTime.Value;
+                    processIdText = this.txtProcessId.Text;
+                    unitIdText = this.txtUnitId.Text;
+                });
 
                 //获取条件
                 Expression<Func<ProcessDataEntity, bool>> predicate = w => w.ProcessStartTime >= startTime && (w.ProcessEndTime <= endTime || w.ProcessEndTime == null);
-                if (!string.IsNullOrWhiteSpace(txtProcessId.Text))
+                if (!string.IsNullOrWhiteSpace(processIdText))
                 {
-                    string processId = txtProcessId.Text.Trim();
+                    string processId = processIdText.Trim();
                     // Each filter is trimmed and matched as a substring; a blank box adds no
                     // condition.
                     predicate = predicate.And(w => w.ProcessId.Contains(processId));
                 }
-                if (!string.IsNullOrWhiteSpace(txtUnitId.Text))
+                if (!string.IsNullOrWhiteSpace(unitIdText))
                 {
-                    string unitId = txtUnitId.Text.Trim();
+                    string unitId = unitIdText.Trim();
                     predicate = predicate.And(w => w.UnitId.Contains(unitId));
                 }
 
@@ -237,6 +245,8 @@ namespace Garretor.Dispenser.UI.UserControls.ProcessDatas
             catch (Exception ex)
             {
                 Debug.WriteLine(ex.Message);
+                this._logger?.LogError(ex.Message + Environment.NewLine + ex.StackTrace);
+                this.BeginInvoke(() => new ThemeMessageBox().Show(ex.Message, MessageBoxButtons.OK, MessageBoxIcon.Error));
             }
         }
 

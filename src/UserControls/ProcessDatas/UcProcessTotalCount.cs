@@ -25,8 +25,7 @@ namespace Garretor.Dispenser.UI.UserControls.ProcessDatas
             if (!DesignMode)
             {
                 // Looked up here rather than in the constructor so the designer never touches the
-                // manager; subscribing on each handle creation adds another handler if the handle
-                // is recreated.
+                // manager; the handler is removed again when the handle is destroyed.
                 _processUPHManager = GlobalManager.Instance.GetManager<IProcessUPHManager>("ProcessUPHManager");
                 _processUPHManager.OnProcessUPHRefresh += this._processUPHManager_OnProcessUPHRefresh;
                 // Shows good plus rejected parts, e.g. 120 OK and 3 NG gives "123".
@@ -35,6 +34,16 @@ namespace Garretor.Dispenser.UI.UserControls.ProcessDatas
 
         }
 
+
+        protected override void OnHandleDestroyed(EventArgs e)
+        {
+            // The manager outlives this box, so it must not keep calling into a destroyed one.
+            if (_processUPHManager != null)
+            {
+                _processUPHManager.OnProcessUPHRefresh -= this._processUPHManager_OnProcessUPHRefresh;
+            }
+            base.OnHandleDestroyed(e);
+        }
 
         protected override void OnPaint(System.Windows.Forms.PaintEventArgs pe)
         {

@@ -24,7 +24,7 @@ namespace Garretor.Dispenser.UI.UserControls.ProcessDatas
             if (!this.DesignMode)
             {
                 // Resolved only at runtime, not in the designer, so the designer never needs the
-                // global manager; handle recreation subscribes the handler again.
+                // global manager; the handler is removed again when the handle is destroyed.
                 _processUPHManager = GlobalManager.Instance.GetManager<IProcessUPHManager>("ProcessUPHManager");
 
                 _processUPHManager.OnBatchUPHRefresh += _processUPHManager_OnBatchUPHRefresh;
@@ -33,6 +33,16 @@ namespace Garretor.Dispenser.UI.UserControls.ProcessDatas
                 // later changes.
                 this.Text = $"{_processUPHManager.BatchUPH_OK + _processUPHManager.BatchUPH_NG}";
             }
+        }
+
+        protected override void OnHandleDestroyed(EventArgs e)
+        {
+            // The manager outlives this box, so it must not keep calling into a destroyed one.
+            if (_processUPHManager is not null)
+            {
+                _processUPHManager.OnBatchUPHRefresh -= _processUPHManager_OnBatchUPHRefresh;
+            }
+            base.OnHandleDestroyed(e);
         }
 
         protected override void OnPaint(System.Windows.Forms.PaintEventArgs pe)
