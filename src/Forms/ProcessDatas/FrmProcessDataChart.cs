@@ -26,7 +26,7 @@ namespace Garretor.Dispenser.UI.Forms.ProcessDatas
         public static bool IsVisible { get; private set; } = false;
         /// <summary>
         /// Static guard so only one load runs at a time across all instances. It is cleared when a
-        /// load starts and set again on completion or on closing.
+        /// load starts and set again on completion, or on closing when no load runs.
         /// </summary>
         public static bool IsComplete { get; private set; } = true;
 
@@ -160,7 +160,8 @@ namespace Garretor.Dispenser.UI.Forms.ProcessDatas
                 // Sorting by unit id sets the column order left to right, because points are added
                 // in dictionary insertion order.
                 processDatas.Sort((a, b) => a.UnitId.CompareTo(b.UnitId));
-                backWorker.ReportProgress(10);
+                int progress = 10;
+                backWorker.ReportProgress(progress);
                 //计算进度
                 int progressStep = processDatas.Count > 0 ? (int)Math.Floor(Convert.ToDouble(80 / processDatas.Count)) : 0;
                 Dictionary<string, int[]> processKeyPairs = new Dictionary<string, int[]>();
@@ -240,8 +241,13 @@ namespace Garretor.Dispenser.UI.Forms.ProcessDatas
                     }
                     // The step comes from integer division 80 / count. For example, 20 records
                     // give 4 each, and more than 80 records give 0.
-                    backWorker.ReportProgress(pbProcess.Value + progressStep);
+                    backWorker.ReportProgress(progress += progressStep);
                 });
+                // Closing the form cancels the load, and its charts are not drawn.
+                if (backWorker.CancellationPending)
+                {
+                    return;
+                }
 
                 //生成图片
                 backWorker.ReportProgress(90);
@@ -256,9 +262,10 @@ namespace Garretor.Dispenser.UI.Forms.ProcessDatas
             }
             catch (Exception ex)
             {
-                // Any failure in the load is only written to debug output. RunWorkerCompleted
-                // still runs and resets the state.
+                // Any failure in the load is shown to the user. RunWorkerCompleted still runs
+                // and resets the state.
                 System.Diagnostics.Debug.WriteLine(ex.Message);
+                this.BeginInvoke(() => new ThemeMessageBox().Show(ex.Message, MessageBoxButtons.OK, MessageBoxIcon.Error));
             }
 
         }
@@ -481,7 +488,8 @@ namespace Garretor.Dispenser.UI.Forms.ProcessDatas
         {
             bwProcess.CancelAsync();
             IsVisible = false;
-            IsComplete = true;
+            // A running load sets it when it has ended.
+            IsComplete = !bwProcess.IsBusy;
         }
 
         private void chartProcess_Click(object sender, EventArgs e)
