@@ -163,7 +163,7 @@ namespace Garretor.Dispenser.UI.Forms.ProcessDatas
                 int progress = 10;
                 backWorker.ReportProgress(progress);
                 //计算进度
-                int progressStep = processDatas.Count > 0 ? (int)Math.Floor(Convert.ToDouble(80 / processDatas.Count)) : 0;
+                int progressStep = processDatas.Count > 0 ? 80 / processDatas.Count : 0;
                 Dictionary<string, int[]> processKeyPairs = new Dictionary<string, int[]>();
                 // The timeline starts at the whole hour. For example, a start of 08:47 gives a
                 // first bucket of 08:00.
@@ -495,7 +495,7 @@ namespace Garretor.Dispenser.UI.Forms.ProcessDatas
         private void chartProcess_Click(object sender, EventArgs e)
         {
             // The click handler expects mouse arguments and a Chart sender.
-            MouseEventArgs me = (object)e as MouseEventArgs;
+            MouseEventArgs me = e as MouseEventArgs;
             HitTestResult hit = (sender as Chart).HitTest(me.X, me.Y);
             if (!(hit.Series is null) && hit.PointIndex >= 0)
             {

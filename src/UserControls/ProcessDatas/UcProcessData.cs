@@ -206,12 +206,10 @@ namespace Garretor.Dispenser.UI.UserControls.ProcessDatas
                 }
 
                 //获取查询的列表
-                var tupleResult = await this._processDataManager.GetListAndCountAsync(
+                var (dataList, dataTotalCount) = await this._processDataManager.GetListAndCountAsync(
                     predicate,
                     o => o.OrderByDescending(r => r.Id),
                     this._pageModel.PageIndex, this._pageModel.PageSize);
-                var dataList = tupleResult.Item1;
-                var dataTotalCount = tupleResult.Item2;
                 // The total is stored before SetButtonEnable runs so the pager enables its buttons
                 // from the current count.
                 this._pageModel.DataTotalCount = dataTotalCount;
@@ -314,12 +312,12 @@ namespace Garretor.Dispenser.UI.UserControls.ProcessDatas
                 // window is reused and reloaded with the new range instead of being opened again.
                 if (FrmProcessDataChart.IsVisible)
                 {
-                    this.frmProcessDataChart.FrmProcessDataChart_ReLoad(new System.Tuple<DateTime, DateTime>(startTime
+                    this.frmProcessDataChart.FrmProcessDataChart_ReLoad(new Tuple<DateTime, DateTime>(startTime
                         , endTime));
                 }
                 else
                 {
-                    this.frmProcessDataChart = new global::Garretor.Dispenser.UI.Forms.ProcessDatas.FrmProcessDataChart(new System.Tuple<DateTime, DateTime>(startTime
+                    this.frmProcessDataChart = new FrmProcessDataChart(new Tuple<DateTime, DateTime>(startTime
                         , endTime));
                     this.frmProcessDataChart.Show(this.ParentForm);
                 }

@@ -54,7 +54,7 @@ namespace Garretor.Dispenser.UI.UserControls.ProcessDatas
         {
             if (!DesignMode)
             {
-                DialogResult dialogResult = new ThemeMessageBox().Show($"{GlobalInternationalizationManager.Language.Get("garretor.dispenser.processdatas", "UcProcessTotalCount", "ClearMessage")}", $"{GlobalInternationalizationManager.Language.Get("garretor.dispenser.processdatas", "UcProcessTotalCount", "ClearTitle")}", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
+                DialogResult dialogResult = new ThemeMessageBox().Show(GlobalInternationalizationManager.Language.Get("garretor.dispenser.processdatas", "UcProcessTotalCount", "ClearMessage"), GlobalInternationalizationManager.Language.Get("garretor.dispenser.processdatas", "UcProcessTotalCount", "ClearTitle"), MessageBoxButtons.YesNo, MessageBoxIcon.Question);
                 if (dialogResult == DialogResult.Yes)
                 {
                     // The manager is only set outside design mode after the handle exists, so
@@ -65,7 +65,7 @@ namespace Garretor.Dispenser.UI.UserControls.ProcessDatas
                         // The result message is shown only after the clear finishes; async void
                         // means an exception here is not caught by the caller.
                         await _processUPHManager.ProcessUPHsClear();
-                        new ThemeMessageBox().Show($"{GlobalInternationalizationManager.Language.Get("garretor.dispenser.processdatas", "UcProcessTotalCount", "ClearResult")}", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                        new ThemeMessageBox().Show(GlobalInternationalizationManager.Language.Get("garretor.dispenser.processdatas", "UcProcessTotalCount", "ClearResult"), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                     }
                 }
             }

@@ -74,7 +74,7 @@ namespace Garretor.Dispenser.UI.UserControls.ProcessReports
                         BtnMultiExport.Enabled = false;
                         // Roles are compared by their numeric value, so export is enabled only for
                         // roles ranked above Operator. With no current user it stays disabled.
-                        if (GlobalUserManager.Instance.CurrentUserInfo != null && (int)GlobalUserManager.Instance.CurrentUserInfo.Role > (int)UserRole.Operator)
+                        if (GlobalUserManager.Instance.CurrentUserInfo != null && GlobalUserManager.Instance.CurrentUserInfo.Role > UserRole.Operator)
                         {
                             BtnMultiExport.Enabled = true;
                         }
@@ -115,7 +115,7 @@ namespace Garretor.Dispenser.UI.UserControls.ProcessReports
             BtnMultiExport.Enabled = false;
             if (GlobalUserManager.Instance.CurrentUserInfo != null)
             {
-                if ((int)GlobalUserManager.Instance.CurrentUserInfo.Role > (int)UserRole.Operator)
+                if (GlobalUserManager.Instance.CurrentUserInfo.Role > UserRole.Operator)
                 {
                     BtnMultiExport.Enabled = true;
                 }
@@ -127,7 +127,7 @@ namespace Garretor.Dispenser.UI.UserControls.ProcessReports
             BtnMultiExport.Enabled = false;
             if (GlobalUserManager.Instance.CurrentUserInfo != null)
             {
-                if ((int)GlobalUserManager.Instance.CurrentUserInfo.Role > (int)UserRole.Operator)
+                if (GlobalUserManager.Instance.CurrentUserInfo.Role > UserRole.Operator)
                 {
                     BtnMultiExport.Enabled = true;
                 }
@@ -543,7 +543,7 @@ namespace Garretor.Dispenser.UI.UserControls.ProcessReports
                         // Clone copies the schema without rows. This lets the column types be
                         // changed before any data is added, which DataTable allows only while the
                         // column holds no data.
-                        DataTable productDataTable = totalDatas.Value[0].Clone(); ;
+                        DataTable productDataTable = totalDatas.Value[0].Clone();
                         DataTable yieldDataTable = totalDatas.Value[1].Clone();
                         // Columns between the device column and the last column become int, so the
                         // grid sorts counts numerically. The first and last columns keep their
