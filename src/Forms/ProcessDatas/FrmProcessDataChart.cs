@@ -210,7 +210,7 @@ namespace Garretor.Dispenser.UI.Forms.ProcessDatas
 
                     // Each end time is rounded up to the next half-hour mark. For example, 10:05
                     // or 10:30 gives 10:30, and 10:31 or 10:45 gives 11:00.
-                    int Rd = ((data.ProcessEndTime?.Minute > 30) || (!data.ProcessEndTime.HasValue)) ? 0 : 30;
+                    int roundMinutes = ((data.ProcessEndTime?.Minute > 30) || (!data.ProcessEndTime.HasValue)) ? 0 : 30;
                     string time = "";
                     // A record without an end time leaves the key empty. It then counts in the
                     // columns but in no timeline bucket.
@@ -222,7 +222,7 @@ namespace Garretor.Dispenser.UI.Forms.ProcessDatas
                                     , endTime.Day
                                     , endTime.Hour
                                     , 0, 0)
-                            .AddMinutes(Rd > 0 ? 30 : 60)
+                            .AddMinutes(roundMinutes > 0 ? 30 : 60)
                             .ToString("yyyyMMddHHmm");
                     }
 

@@ -262,18 +262,18 @@ namespace Garretor.Dispenser.UI.UserControls.ProcessReports
                         GlobalInternationalizationManager.Language.Get(new[] { LanguageRoot, LanguagePage, "MessageWarning1", "Title" }), MessageBoxButtons.OK, MessageBoxIcon.Error));
                     return;
                 }
-                int sValue = 0;
+                int statusValue = 0;
                 // The combo box must be read on the UI thread because this method runs from
                 // Task.Run.
                 this.Invoke(() =>
                 {
-                    sValue = Convert.ToInt32(CbbStutas.SelectedValue);
+                    statusValue = Convert.ToInt32(CbbStutas.SelectedValue);
                 });
                 // A negative mode value skips the whole load, leaving the grids and _dataTables as
                 // they were.
-                if (sValue >= 0)
+                if (statusValue >= 0)
                 {
-                    ReportSegmentType status = (ReportSegmentType)sValue;
+                    ReportSegmentType status = (ReportSegmentType)statusValue;
                     string dataTableName = string.Empty;
                     switch (status)
                     {
@@ -701,10 +701,10 @@ namespace Garretor.Dispenser.UI.UserControls.ProcessReports
 
                 // Export reads the current combo box selection and dates, which may differ from
                 // those used for the loaded data. The file name follows the current selection.
-                int sValue = Convert.ToInt32(CbbStutas.SelectedValue);
+                int statusValue = Convert.ToInt32(CbbStutas.SelectedValue);
                 string headTitle = string.Empty;
                 string timeFilepath = string.Empty;
-                if (sValue >= 0)
+                if (statusValue >= 0)
                 {
                     DateTime startTime = dtpStartTime.Value;
                     DateTime endTime = dtpEndTime.Value;

@@ -493,11 +493,11 @@ public class UcUPHReport : ThemeUserControl
 				    // Clone copies the schema but no rows. The middle columns of the output table
 				    // are retyped to int so they sort numerically; the first and last columns keep
 				    // their original types.
-				    var totalData0 = totalDatas.Value[0].Clone();
-				    var totalData1 = totalDatas.Value[1].Clone();
-				    for (var i = 1; i < totalData0.Columns.Count - 1; i++)
+				    var productDataTable = totalDatas.Value[0].Clone();
+				    var yieldDataTable = totalDatas.Value[1].Clone();
+				    for (var i = 1; i < productDataTable.Columns.Count - 1; i++)
 				    {
-					    totalData0.Columns[i].DataType = typeof(int);
+					    productDataTable.Columns[i].DataType = typeof(int);
 				    }
 
 				    // The loop stops before the last row, so the total row is left out of the
@@ -505,24 +505,24 @@ public class UcUPHReport : ThemeUserControl
 				    // the output rows, so both tables must have the same number of rows.
 				    for (var r = 0; r < totalDatas.Value[0].Rows.Count - 1; r++)
 				    {
-					    var row0 = totalData0.NewRow();
+					    var productRow = productDataTable.NewRow();
 					    for (var c = 0; c < totalDatas.Value[0].Columns.Count; c++)
 					    {
-						    row0[c] = totalDatas.Value[0].Rows[r][c];
+						    productRow[c] = totalDatas.Value[0].Rows[r][c];
 					    }
 
-					    totalData0.Rows.Add(row0);
+					    productDataTable.Rows.Add(productRow);
 
-					    var row1 = totalData1.NewRow();
+					    var yieldRow = yieldDataTable.NewRow();
 					    for (var c = 0; c < totalDatas.Value[1].Columns.Count; c++)
 					    {
-						    row1[c] = totalDatas.Value[1].Rows[r][c];
+						    yieldRow[c] = totalDatas.Value[1].Rows[r][c];
 					    }
 
-					    totalData1.Rows.Add(row1);
+					    yieldDataTable.Rows.Add(yieldRow);
 				    }
 
-				    return (totalData0, totalData1);
+				    return (productDataTable, yieldDataTable);
 			    }).ContinueWith(task =>
 			    {
 				    // The work is posted back to the UI thread because ContinueWith may run on a
@@ -531,10 +531,10 @@ public class UcUPHReport : ThemeUserControl
 				    {
 					    DgvMain.DataSource = null;
 					    DgvMain2.DataSource = null;
-					    if (task.Result.totalData0.Columns.Count > 0 && task.Result.totalData0.Rows.Count > 0)
+					    if (task.Result.productDataTable.Columns.Count > 0 && task.Result.productDataTable.Rows.Count > 0)
 					    {
-						    DgvMain.DataSource = task.Result.totalData0;
-						    DgvMain2.DataSource = task.Result.totalData1;
+						    DgvMain.DataSource = task.Result.productDataTable;
+						    DgvMain2.DataSource = task.Result.yieldDataTable;
 						    // The last column (sum in the output table, average in the yield
 						    // table) is hidden in both grids, but it is still exported.
 						    DgvMain.Columns[DgvMain.ColumnCount - 1].Visible = false;
