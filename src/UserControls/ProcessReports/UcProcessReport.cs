@@ -491,8 +491,8 @@ namespace Garretor.Dispenser.UI.UserControls.ProcessReports
                             });
                         }
                     }
-                    // Also reached after an early return inside the switch? No: those returns
-                    // leave before the bar is shown. This line hides it after a completed load.
+                    // Hides the bar after a completed load; the early returns in the switch leave
+                    // before it is shown.
                     this.Invoke(() => pbAlarmReport.Visible = false);
                 }
             }

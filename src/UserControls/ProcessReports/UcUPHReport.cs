@@ -145,9 +145,9 @@ public class UcUPHReport : ThemeUserControl
                 if (GlobalUserManager.Instance != null)
                 {
                     BtnMultiExport.Enabled = false;
-                    // Export is allowed only for roles above zero. The same rule is applied again
+                    // Export is allowed only for roles above Operator. The same rule is applied again
                     // on every login and logout change.
-                    if (GlobalUserManager.Instance.CurrentUserInfo != null && GlobalUserManager.Instance.CurrentUserInfo.Role > 0)
+                    if (GlobalUserManager.Instance.CurrentUserInfo != null && GlobalUserManager.Instance.CurrentUserInfo.Role > UserRole.Operator)
                     {
                         BtnMultiExport.Enabled = true;
                     }
@@ -188,7 +188,7 @@ public class UcUPHReport : ThemeUserControl
         BtnMultiExport.Enabled = false;
         if (GlobalUserManager.Instance.CurrentUserInfo != null)
         {
-            if (GlobalUserManager.Instance.CurrentUserInfo.Role > 0)
+            if (GlobalUserManager.Instance.CurrentUserInfo.Role > UserRole.Operator)
             {
                 BtnMultiExport.Enabled = true;
             }
@@ -200,7 +200,7 @@ public class UcUPHReport : ThemeUserControl
         BtnMultiExport.Enabled = false;
         if (GlobalUserManager.Instance.CurrentUserInfo != null)
         {
-            if (GlobalUserManager.Instance.CurrentUserInfo.Role > 0)
+            if (GlobalUserManager.Instance.CurrentUserInfo.Role > UserRole.Operator)
             {
                 BtnMultiExport.Enabled = true;
             }
@@ -625,8 +625,7 @@ public class UcUPHReport : ThemeUserControl
             {
                 var startTime = dtpStartTime.Value; //开始时间
                 var endTime = dtpEndTime.Value; //结束时间
-                // This casts the boxed SelectedValue directly to the enum. The underlying value is
-                // a ushort, so the unboxing may throw and be caught by the outer catch.
+                // The boxed ushort SelectedValue unboxes to the enum, whose underlying type is ushort.
                 var status = (ReportSegmentType)CbbStutas.SelectedValue;
                 switch (status)
                 {
