@@ -116,7 +116,7 @@ namespace Garretor.Dispenser.UI.Forms.ProcessDatas
                 chartProcessFlow.Visible = false;
             });
 
-            LoadDataListAsync(sender as BackgroundWorker);
+            LoadDataList(sender as BackgroundWorker);
         }
 
 
@@ -135,7 +135,7 @@ namespace Garretor.Dispenser.UI.Forms.ProcessDatas
             IsComplete = true;
         }
 
-        private void LoadDataListAsync(BackgroundWorker backWorker)
+        private void LoadDataList(BackgroundWorker backWorker)
         {
             try
             {
